@@ -381,7 +381,7 @@ namespace AddrRegisterUI
                             string[] adr = adrs.Split(',');
                             if (adr.Length > 3)
                             {
-                                string[] intern = adr[2].Split('\"');
+                                string[] intern = adr[1].Split('\"');
                                 if (intern.Length > 2)
                                 {
                                     string compare = intern[1].Trim();

@@ -34,7 +34,7 @@ namespace SHDocVw
         /// <summary>
         /// Returned as IDispatch; callers cast it to mshtml.IHTMLDocument2.
         /// </summary>
-        object Document { [DispId(203)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
+        dynamic Document { [DispId(203)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
 
         string LocationName { [DispId(210)] [return: MarshalAs(UnmanagedType.BStr)] get; }
 
@@ -51,6 +51,25 @@ namespace SHDocVw
         /// </summary>
         [DispId(0x192)]
         bool Visible { get; [param: In] set; }
+    }
+
+    /// <summary>
+    /// The browser application (IWebBrowser2); new creates the coclass.
+    /// </summary>
+    [ComImport, Guid("D30C1661-CDAF-11D0-8A3E-00C04FC9E26E"), TypeIdentifier, CoClass(typeof(InternetExplorerClass))]
+    public interface InternetExplorer : IWebBrowserApp
+    {
+        tagREADYSTATE ReadyState { [DispId(-525)] get; }
+    }
+
+    /// <summary>
+    /// The open browser windows; enumerated as IWebBrowserApp.
+    /// </summary>
+    [ComImport, Guid("85CB6900-4D95-11CF-960C-0080C7F4EE85"), TypeIdentifier, CoClass(typeof(ShellWindowsClass))]
+    public interface ShellWindows : System.Collections.IEnumerable
+    {
+        [DispId(-4)]
+        new System.Collections.IEnumerator GetEnumerator();
     }
 
     /// <summary>

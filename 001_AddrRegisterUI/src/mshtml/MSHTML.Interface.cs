@@ -22,7 +22,7 @@ namespace mshtml
         /// </summary>
         [DispId(0x5de)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object tags([In, MarshalAs(UnmanagedType.Struct)] object tagName);
+        dynamic tags([In, MarshalAs(UnmanagedType.Struct)] object tagName);
     }
     [ComImport, TypeIdentifier, Guid("332C4425-26CB-11D0-B483-00C04FD90119")]
     public interface IHTMLDocument2 : IHTMLDocument
@@ -35,5 +35,34 @@ namespace mshtml
         IHTMLElement activeElement { [DispId(0x3ed)] [return: MarshalAs(UnmanagedType.Interface)] get; }
 
         IHTMLWindow2 parentWindow { [DispId(0x40a)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+    }
+
+    [ComImport, TypeIdentifier, Guid("626FC520-A41E-11CF-A731-00A0C9082637")]
+    public interface IHTMLDocument
+    {
+    }
+
+    [ComImport, TypeIdentifier, Guid("3050F1FF-98B5-11CF-BB82-00AA00BDCE0B")]
+    public interface IHTMLElement
+    {
+        string innerHTML { [DispId(-2147417086)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+
+        string innerText { [DispId(-2147417085)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+    }
+
+    [ComImport, TypeIdentifier, Guid("332C4427-26CB-11D0-B483-00C04FD90119")]
+    public interface IHTMLWindow2
+    {
+        /// <summary>
+        /// 0x47f is DispId 1151.
+        /// </summary>
+        IHTMLDocument2 document { [DispId(0x47f)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        /// <summary>
+        /// 0x48d is DispId 1165; runs the code in the page's script language.
+        /// </summary>
+        [DispId(0x48d)]
+        [return: MarshalAs(UnmanagedType.Struct)]
+        object execScript([In, MarshalAs(UnmanagedType.BStr)] string code, [In, MarshalAs(UnmanagedType.BStr)] string language);
     }
 }
