@@ -22,7 +22,7 @@ namespace Tests
         public DaldaVioTests()
         {
             // sc.exe (stubs/bin on PATH) keeps this run's services apart.
-            Environment.SetEnvironmentVariable("SC_STATE_DIR", Path.Combine(Path.GetTempPath(), "sytebex-sc-tests"));
+            Environment.SetEnvironmentVariable("SC_STATE_DIR", Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "sc-state"));
             // Answers every message box (Yes / OK) and closes the settings window when it is shown
             // modally, keeping what they said.
             closer.Tick += (s, e) =>
