@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void WebDav_PutThenPropfindListsTheFile_WrongPasswordGets401()
+        public async System.Threading.Tasks.Task WebDav_PutThenPropfindListsTheFile_WrongPasswordGets401()
         {
             string dir = WebDavConfig(18081);
             Assert.True(new ServiceMain().LoadConfig());
@@ -55,16 +55,16 @@ namespace Tests
             {
                 using (HttpClient client = Client("scan", "pw1"))
                 {
-                    Assert.Equal(HttpStatusCode.Created, client.PutAsync("scan1.pdf", new StringContent("PDF")).Result.StatusCode);
+                    Assert.Equal(HttpStatusCode.Created, (await client.PutAsync("scan1.pdf", new StringContent("PDF"))).StatusCode);
                     var propfind = new HttpRequestMessage(new HttpMethod("PROPFIND"), "");
                     propfind.Headers.Add("Depth", "1");
-                    HttpResponseMessage listed = client.SendAsync(propfind).Result;
+                    HttpResponseMessage listed = await client.SendAsync(propfind);
                     Assert.Equal(207, (int)listed.StatusCode);
-                    Assert.Contains("<D:href>/scan1.pdf</D:href>", listed.Content.ReadAsStringAsync().Result);
+                    Assert.Contains("<D:href>/scan1.pdf</D:href>", await listed.Content.ReadAsStringAsync());
                 }
                 using (HttpClient wrong = Client("scan", "bad"))
                 {
-                    HttpResponseMessage refused = wrong.GetAsync("scan1.pdf").Result;
+                    HttpResponseMessage refused = await wrong.GetAsync("scan1.pdf");
                     Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
                     Assert.True(refused.Headers.WwwAuthenticate.Count > 0);
                 }
