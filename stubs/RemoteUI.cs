@@ -37,12 +37,12 @@ namespace SHDocVw
             switch (url.AbsolutePath.TrimEnd('/'))
             {
                 case "":
-                    return ie.Session.loggedIn ? Page(ie, "/portal/", "Remote UI: Portal: " + Model) : Login(ie);
+                    return ie.Session.loggedIn ? Portal(ie) : Login(ie);
                 case "/logout":
                     ie.Session.loggedIn = ie.Session.pinPassed = false;
                     return Login(ie);
                 case "/address":
-                    return ie.Session.loggedIn ? Page(ie, "/address/", "Remote UI: Address Lists: " + Model) : Login(ie);
+                    return ie.Session.loggedIn ? AddressLists(ie) : Login(ie);
                 default:
                     return new HTMLDocument(url, "HTTP 404 찾을 수 없습니다", "", new HTMLElement[0]);
             }
@@ -50,27 +50,37 @@ namespace SHDocVw
 
         static HTMLDocument Login(InternetExplorerClass ie)
         {
-            HTMLDocument page = new HTMLDocument(Url(ie, "/"), "Login: " + Model, "", new[] { new HTMLElement("input", "name", "USERNAME"), new HTMLElement("input", "name", "PASSWORD_T", "type", "password") });
+            HTMLDocument page = new HTMLDocument(Url("/"), "Login: " + Model, "", new[] { new HTMLElement("input", "name", "USERNAME"), new HTMLElement("input", "name", "PASSWORD_T", "type", "password") });
             page.scripts["login"] = args =>
             {
                 string id = Setting("RUI_DEVICE_ID", ""), pw = Setting("RUI_DEVICE_PASSWORD", "");
                 ie.Session.loggedIn = id.Length > 0 && page.Element("USERNAME").Value == id && page.Element("PASSWORD_T").Value == pw;
-                ie.Show(ie.Session.loggedIn ? Page(ie, "/portal/", "Remote UI: Portal: " + Model) : Login(ie));
+                ie.Show(ie.Session.loggedIn ? Portal(ie) : Login(ie));
             };
             return page;
         }
 
-        static Uri Url(InternetExplorerClass ie, string path)
+        static Uri Url(string path)
         {
             return new Uri("http://" + Setting("RUI_DEVICE_HOST", "127.0.0.1") + ":8000" + path);
+        }
+
+        static HTMLDocument Portal(InternetExplorerClass ie)
+        {
+            return Page(ie, "/portal/", "Remote UI: Portal: " + Model);
+        }
+
+        static HTMLDocument AddressLists(InternetExplorerClass ie)
+        {
+            return Page(ie, "/address/", "Remote UI: Address Lists: " + Model);
         }
 
         // A page of the logged-in device, with the scripts every such page has.
         static HTMLDocument Page(InternetExplorerClass ie, string path, string title, string bodyHtml = "", params HTMLElement[] inputs)
         {
-            HTMLDocument page = new HTMLDocument(Url(ie, path), title, bodyHtml, inputs);
-            page.scripts["toPortalPage"] = args => ie.Show(Page(ie, "/portal/", "Remote UI: Portal: " + Model));
-            page.scripts["tpcp_leap_link"] = args => ie.Show(Page(ie, "/address/", "Remote UI: Address Lists: " + Model));
+            HTMLDocument page = new HTMLDocument(Url(path), title, bodyHtml, inputs);
+            page.scripts["toPortalPage"] = args => ie.Show(Portal(ie));
+            page.scripts["tpcp_leap_link"] = args => ie.Show(AddressLists(ie));
             page.scripts["select_adrs"] = args => ie.Show(AddressList(ie, args[0]));
             return page;
         }

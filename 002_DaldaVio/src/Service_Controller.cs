@@ -29,13 +29,13 @@ namespace DaldaVio
 
         public bool IsServiceStarted()
         {
-            return RunSc("query \"" + serviceName + "\"").Contains("RUNNING");
+            return Query().Contains("RUNNING");
         }
 
         public bool startService()
         {
             // 1060: the service is not installed yet.
-            if (RunSc("query \"" + serviceName + "\"").Contains("1060"))
+            if (Query().Contains("1060"))
             {
                 string created = RunSc(string.Format("create \"{0}\" binPath= \"{1}\" start= auto", serviceName, servicePath));
                 if (!created.Contains("SUCCESS"))
@@ -66,13 +66,19 @@ namespace DaldaVio
         private bool WaitForState(string state)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (!RunSc("query \"" + serviceName + "\"").Contains(state))
+            while (!Query().Contains(state))
             {
                 if (watch.ElapsedMilliseconds > WaitMilliseconds)
                     return false;
                 Thread.Sleep(250);
             }
             return true;
+        }
+
+        // What sc.exe says of the service: its STATE line, or error 1060 when it is not installed.
+        private string Query()
+        {
+            return RunSc("query \"" + serviceName + "\"");
         }
 
         /// <summary>

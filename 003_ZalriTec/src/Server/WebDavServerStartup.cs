@@ -138,9 +138,10 @@ namespace ZalriTec.Server
             string relative = (requestPath ?? string.Empty).Replace('\\', '/').Trim('/');
             string path = Path.GetFullPath(Path.Combine(root, relative.Replace('/', Path.DirectorySeparatorChar)));
             string trimmed = path.TrimEnd(Path.DirectorySeparatorChar);
-            if (trimmed == root.TrimEnd(Path.DirectorySeparatorChar))
+            string rootTrimmed = root.TrimEnd(Path.DirectorySeparatorChar);
+            if (trimmed == rootTrimmed)
                 return root;
-            return trimmed.StartsWith(root.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar) ? trimmed : null;
+            return trimmed.StartsWith(rootTrimmed + Path.DirectorySeparatorChar) ? trimmed : null;
         }
 
         static async Task PropFind(HttpContext context, string path)
