@@ -120,6 +120,7 @@ namespace Tests
 
             Assert.Equal(new[] { "서비스가 중지되었습니다.", "서비스가 시작되었습니다.", "서비스가 이미 시작되었습니다.", "'SYTEBEX Scan Receiver App'을 끝내시겠습니까?" }, shown);
             Assert.True(form.IsDisposed);
+            Assert.False(Field<NotifyIcon>(form, "TrayIcon").Visible);
         }
 
         [Fact]

@@ -179,6 +179,7 @@ namespace DaldaVio
         {
             if (MessageBox.Show("'SYTEBEX Scan Receiver App'을 끝내시겠습니까?", productName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
+                TrayIcon.Visible = false;
                 Close();
             }
         }
