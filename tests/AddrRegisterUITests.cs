@@ -90,6 +90,17 @@ namespace Tests
         }
 
         [Fact]
+        public void LogWriter_OneWriterFromManyThreads_KeepsEveryLine()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sytebex-log-" + Guid.NewGuid());
+            var log = new AddrRegisterUI.LogWriter(dir);
+
+            System.Threading.Tasks.Parallel.For(0, 800, i => log.Log("line " + i));
+
+            Assert.Equal(800, System.IO.File.ReadAllLines(System.IO.Directory.GetFiles(dir)[0]).Length);
+        }
+
+        [Fact]
         public void SetValues_MapsTypeProtocolAndSslToTheDeviceCodes()
         {
             Func<string, string> field = name => (string)typeof(RUI_Controller).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rui);

@@ -4,6 +4,7 @@ namespace AddrRegisterUI
 
     using System;
     using System.IO;
+    using System.Runtime.CompilerServices;
     using System.Text;
     using System.Windows.Forms;
 
@@ -30,8 +31,8 @@ namespace AddrRegisterUI
         public string DirPath = Application.StartupPath + "\\Logs";
 
         /// <summary>
-        /// Held only around the append below; the new-file branch and the shared currentTime and
-        /// filePath builders are used outside it.
+        /// Held around the append below; Log as a whole is synchronized, as one writer's shared
+        /// currentTime and filePath builders are used by every thread that logs.
         /// </summary>
         private readonly object obj = new object();
 
@@ -90,6 +91,7 @@ namespace AddrRegisterUI
         /// 日志记录是否生成目录文件，日志内容
         /// </summary>
         /// <param name="str">记录log日志内容</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void Log(string str)
         {
             this.filePath.Replace(this.filePath.ToString(), string.Empty);
@@ -115,7 +117,7 @@ namespace AddrRegisterUI
                 // 判断记录日志，文件是否存在
                 if (!file.Exists.Equals(true))
                 {
-                    // Creates the file, or overwrites it if another writer made it after the
+                    // Creates the file, or overwrites it if another LogWriter made it after the
                     // Exists check.
                     using (StreamWriter mySwCreate = new StreamWriter(this.filePath.ToString()))
                     {
@@ -130,8 +132,6 @@ namespace AddrRegisterUI
                     using (StreamWriter logWriter = File.AppendText(this.filePath.ToString()))
                     {
                         msg = string.Format("[{0}] : {1}", this.GetDateTime(), str);
-                        // The message is formatted before the lock, so the timestamp can come
-                        // slightly before the write order.
                         lock (this.obj)
                         {
                             logWriter.WriteLine(msg);
