@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using ConfigUtil;
 using DaldaVio;
@@ -75,12 +74,6 @@ namespace Tests
             return form;
         }
 
-        static bool WaitPort(int port, bool answers)
-        {
-            for (int i = 0; i < 100 && ZalriTecTests.PortAnswers(port) != answers; i++) Thread.Sleep(100);
-            return ZalriTecTests.PortAnswers(port) == answers;
-        }
-
         [Fact]
         public void StartUp_TakesTheAddrIni_SavesTheConfig_StartsTheService()
         {
@@ -96,7 +89,7 @@ namespace Tests
             Assert.Equal("127.0.0.1", saved.webDavServer.hostIpAddress);
             Assert.Equal("scan", saved.users[0].id);
             Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "Scan"), saved.getDefaultDir().path);
-            Assert.True(WaitPort(Port, true));
+            Assert.True(ZalriTecTests.WaitPort(Port, true));
             var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Port + "/");
             request.Method = "PROPFIND";
             request.Credentials = new NetworkCredential("scan", "pw1");
@@ -111,7 +104,7 @@ namespace Tests
             StartMainForm();
 
             Field<ToolStripMenuItem>(form, "stopToolStripMenuItem").PerformClick();
-            Assert.True(WaitPort(Port, false));
+            Assert.True(ZalriTecTests.WaitPort(Port, false));
             Assert.True(Field<ToolStripMenuItem>(form, "stopToolStripMenuItem").Checked);
             Field<ToolStripMenuItem>(form, "startToolStripMenuItem").PerformClick();
             Assert.True(form.IsSYTEBEXSrv_Started());
@@ -137,7 +130,7 @@ namespace Tests
                 Assert.False(settings.Visible);
             }
             Assert.Equal((Port + 1).ToString(), ConfigManager.Instance.loadConfig().webDavServer.port);
-            Assert.True(WaitPort(Port + 1, true));
+            Assert.True(ZalriTecTests.WaitPort(Port + 1, true));
             Assert.False(ZalriTecTests.PortAnswers(Port));
 
             using (var settings = new SettingsForm(form, new DaldaVio.LogWriter()))

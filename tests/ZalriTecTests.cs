@@ -36,6 +36,12 @@ namespace Tests
             catch (SocketException) { return false; }
         }
 
+        internal static bool WaitPort(int port, bool answers)
+        {
+            for (int i = 0; i < 100 && PortAnswers(port) != answers; i++) Thread.Sleep(100);
+            return PortAnswers(port) == answers;
+        }
+
         internal static HttpClient Client(string user, string pw)
         {
             var client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:" + Constants.SERVER_CONF_PORT + "/") };
@@ -50,7 +56,7 @@ namespace Tests
             Assert.True(new ServiceMain().LoadConfig());
             var server = new ZalriTec.Server.WebDavServer();
             new Thread(() => server.start()) { IsBackground = true }.Start();
-            for (int i = 0; i < 100 && !PortAnswers(18081); i++) Thread.Sleep(100);
+            WaitPort(18081, true);
             try
             {
                 using (HttpClient client = Client("scan", "pw1"))
@@ -83,8 +89,7 @@ namespace Tests
             var service = new ServiceMain();
 
             service.Start();
-            for (int i = 0; i < 100 && !PortAnswers(18082); i++) Thread.Sleep(100);
-            Assert.True(PortAnswers(18082));
+            Assert.True(WaitPort(18082, true));
 
             service.Stop();
             Assert.False(PortAnswers(18082));
