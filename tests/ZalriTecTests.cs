@@ -55,10 +55,14 @@ namespace Tests
             string dir = WebDavConfig(18081);
             Assert.True(new ServiceMain().LoadConfig());
             var server = new ZalriTec.Server.WebDavServer();
+            var log = (AddrRegisterUI.LogWriter)typeof(ZalriTec.Server.WebDavServer).GetField("logWriter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server);
+            log.DirPath = dir + "-logs";
             new Thread(() => server.start()) { IsBackground = true }.Start();
             WaitPort(18081, true);
             try
             {
+                // The start is logged as a success while the server runs, not when it stops.
+                Assert.Contains("Run Server SUCCESS", File.ReadAllText(Directory.GetFiles(log.DirPath)[0]));
                 using (HttpClient client = Client("scan", "pw1"))
                 {
                     Assert.Equal(HttpStatusCode.Created, (await client.PutAsync("scan1.pdf", new StringContent("PDF"))).StatusCode);

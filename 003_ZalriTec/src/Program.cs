@@ -28,8 +28,8 @@ namespace ZalriTec
             if (isUse)
             {
                 var WebDavServer = new ServiceMain();
-                WebDavServer.LoadConfig();
-                WebDavServer.StartServer();
+                if (WebDavServer.LoadConfig())
+                    WebDavServer.StartServer();
             }
         }
     }

@@ -41,9 +41,10 @@ namespace ZalriTec.Server
                             .CreateLogger();
 
                 _server = BuildWebDavHost();
-                _server.Run();
+                _server.Start();
                 isRun = true;
                 logWriter.Log(string.Format("[{0}] Run Server SUCCESS ", productName));
+                _server.WaitForShutdown();
             }
             catch (Exception ex)
             {
