@@ -98,6 +98,20 @@ namespace Tests
         }
 
         [Fact]
+        public void StartUp_WithoutAddrIni_ShowsItsError_StillStartsTheService()
+        {
+            FreshConfigAndAddrIni("");
+            File.Delete("C:/PrintSpool/addr.ini");
+
+            StartMainForm();
+
+            Assert.Equal(2, shown.Count);
+            Assert.Contains("addr.ini", shown[0]);
+            Assert.Equal("SettingsForm", shown[1]);
+            Assert.True(form.IsSYTEBEXSrv_Started());
+        }
+
+        [Fact]
         public void Tray_StopStartStartAgainExit()
         {
             FreshConfigAndAddrIni("127.0.0.1");

@@ -15,6 +15,7 @@ namespace DaldaVio
             gp.AddEllipse(0, 0, ClientSize.Width, ClientSize.Height);
             // The region is rebuilt on every paint so the clip follows any resize.
             Region = new System.Drawing.Region(gp);
+            gp.Dispose();
             base.OnPaint(e);
         }
     }

@@ -126,7 +126,9 @@ namespace DaldaVio
         {
             try
             {
-                Registry.LocalMachine.DeleteSubKey($"SOFTWARE\\SYTEBEX\\{name}");
+                // The same key that WriteRegistry made, below Wow6432Node on 64-bit Windows.
+                string add = Directory.Exists("C:\\Windows\\SysWOW64") ? "\\Wow6432Node" : string.Empty;
+                Registry.LocalMachine.DeleteSubKey($"SOFTWARE{add}\\SYTEBEX\\{name}");
                 return true;
             }
             catch

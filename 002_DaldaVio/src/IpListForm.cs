@@ -37,6 +37,8 @@ namespace DaldaVio
                                 {
                                     SYTEBEXNetInterface iface = new SYTEBEXNetInterface(item, i);
                                     ifaceList.Add(iface);
+                                    // One entry an adapter, however many gateways it has.
+                                    break;
                                 }
                             }
                         }

@@ -81,7 +81,7 @@ namespace DaldaVio
                     {
                         hostIP = addrHostIp;
 
-                        if (hostIP.Equals(string.Empty))
+                        if (string.IsNullOrEmpty(hostIP))
                         {
                             hostIP = GetPhysicalIPAdress();
 
@@ -237,12 +237,12 @@ namespace DaldaVio
                 ConfigUtil.ConfigBean c = ConfigUtil.ConfigManager.Instance.getConfig();
 
                 // FTP 설정 서버 포트 사용 여부 확인 : 서비스 구동 전
-                if (!tcpPortCheck(int.Parse(c.ftpServer.port)))
+                if (c.ftpServer.use.Equals("true") && !tcpPortCheck(int.Parse(c.ftpServer.port)))
                 {
                     MessageBox.Show(string.Format("이미 {0}번 포트가 사용되고 있습니다. FTP 설정 '서버 포트'를 변경해 주십시오.", c.ftpServer.port), productName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     settingToolStripMenuItem_Click(sender, e);
                 }
-                else if (!tcpPortCheck(int.Parse(c.webDavServer.port)))
+                else if (c.webDavServer.use.Equals("true") && !tcpPortCheck(int.Parse(c.webDavServer.port)))
                 {
                     MessageBox.Show(string.Format("이미 {0}번 포트가 사용되고 있습니다. WebDav 설정 '서버 포트'를 변경해 주십시오.", c.webDavServer.port), productName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     settingToolStripMenuItem_Click(sender, e);
