@@ -2,7 +2,9 @@
 // RUI_Controller reads and the page scripts it calls, at http://<RUI_DEVICE_HOST>:8000/.
 // The device's account and address book PIN come from RUI_DEVICE_ID, RUI_DEVICE_PASSWORD and
 // RUI_DEVICE_PIN (no PIN page when unset); no account is built in. The address book lives in this
-// process and keeps what Submit() stored.
+// process and keeps what Submit() stored. RUI_DEVICE_LOGIN=iccard gives the IC card login page,
+// RUI_DEVICE_CHANGE_PASSWORD (set) the Change Password page after each login, and
+// RUI_DEVICE_CERTIFICATE=untrusted IE's certificate error page before the device's first page.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +23,7 @@ namespace SHDocVw
         {
             public bool loggedIn;
             public bool pinPassed;
+            public bool certificateOverridden;
             public string addressClass;
         }
 
@@ -33,6 +36,14 @@ namespace SHDocVw
         {
             if (url.Host != Setting("RUI_DEVICE_HOST", "127.0.0.1") || url.Port != 8000)
                 return new HTMLDocument(url, "페이지를 표시할 수 없습니다", "", new HTMLElement[0]);
+
+            if (Setting("RUI_DEVICE_CERTIFICATE", "") == "untrusted" && !ie.Session.certificateOverridden)
+            {
+                // IE blocks the device's HTTPS page; its override link goes on to the device.
+                HTMLElement overrideLink = new HTMLElement("a", "id", "overridelink");
+                overrideLink.onclick = () => { ie.Session.certificateOverridden = true; ie.Show(Open(ie, url)); };
+                return new HTMLDocument(url, "인증서 오류: 탐색이 차단됨", "", new[] { overrideLink });
+            }
 
             switch (url.AbsolutePath.TrimEnd('/'))
             {
@@ -50,14 +61,26 @@ namespace SHDocVw
 
         static HTMLDocument Login(InternetExplorerClass ie)
         {
-            HTMLDocument page = new HTMLDocument(Url("/"), "Login: " + Model, "", new[] { new HTMLElement("input", "name", "USERNAME"), new HTMLElement("input", "name", "PASSWORD_T", "type", "password") });
-            page.scripts["login"] = args =>
+            if (Setting("RUI_DEVICE_LOGIN", "") == "iccard")
             {
-                string id = Setting("RUI_DEVICE_ID", ""), pw = Setting("RUI_DEVICE_PASSWORD", "");
-                ie.Session.loggedIn = id.Length > 0 && page.Element("USERNAME").Value == id && page.Element("PASSWORD_T").Value == pw;
-                ie.Show(ie.Session.loggedIn ? Portal(ie) : Login(ie));
-            };
+                HTMLElement ok = new HTMLElement("a", "href", "javascript:ok(login);");
+                HTMLDocument card = new HTMLDocument(Url("/"), "IC Card: " + Model, "", new[] { new HTMLElement("input", "name", "userID"), new HTMLElement("input", "name", "password", "type", "password"), ok });
+                ok.onclick = () => LogIn(ie, card.Element("userID").Value, card.Element("password").Value);
+                return card;
+            }
+            HTMLDocument page = new HTMLDocument(Url("/"), "Login: " + Model, "", new[] { new HTMLElement("input", "name", "USERNAME"), new HTMLElement("input", "name", "PASSWORD_T", "type", "password") });
+            page.scripts["login"] = args => LogIn(ie, page.Element("USERNAME").Value, page.Element("PASSWORD_T").Value);
             return page;
+        }
+
+        static void LogIn(InternetExplorerClass ie, string user, string password)
+        {
+            string id = Setting("RUI_DEVICE_ID", ""), pw = Setting("RUI_DEVICE_PASSWORD", "");
+            ie.Session.loggedIn = id.Length > 0 && user == id && password == pw;
+            if (!ie.Session.loggedIn)
+                ie.Show(Login(ie));
+            else
+                ie.Show(Setting("RUI_DEVICE_CHANGE_PASSWORD", "").Length > 0 ? Page(ie, "/password/", "Remote UI: Change Password: " + Model) : Portal(ie));
         }
 
         static Uri Url(string path)

@@ -18,6 +18,8 @@ namespace Tests
             Environment.SetEnvironmentVariable("RUI_DEVICE_ID", "admin");
             Environment.SetEnvironmentVariable("RUI_DEVICE_PASSWORD", "secret");
             Environment.SetEnvironmentVariable("RUI_DEVICE_PIN", "1234");
+            foreach (string name in new[] { "RUI_DEVICE_LOGIN", "RUI_DEVICE_CHANGE_PASSWORD", "RUI_DEVICE_CERTIFICATE" })
+                Environment.SetEnvironmentVariable(name, null);
         }
 
         public void Dispose()
@@ -46,6 +48,14 @@ namespace Tests
             Assert.Equal("False 주소록 PIN 번호를 설정해 주십시오.", Login("127.0.0.1", "secret", ""));
             Assert.Equal("False 주소록 PIN 번호를 확인해 주십시오.", Login("127.0.0.1", "secret", "9999"));
             Assert.Equal("False 웹 페이지를 표시할 수 없음", Login("127.0.0.2", "secret", "1234"));
+
+            // An IC card login that lands on the Change Password page goes on to the portal.
+            Environment.SetEnvironmentVariable("RUI_DEVICE_LOGIN", "iccard");
+            Environment.SetEnvironmentVariable("RUI_DEVICE_CHANGE_PASSWORD", "ask");
+            Assert.Equal("True ", Login("127.0.0.1", "secret", "1234"));
+            // A certificate that IE does not trust is not clicked through, so no account is sent.
+            Environment.SetEnvironmentVariable("RUI_DEVICE_CERTIFICATE", "untrusted");
+            Assert.Equal("False 웹 페이지 인증서 오류", Login("127.0.0.1", "secret", "1234"));
         }
 
         [Fact]

@@ -117,9 +117,9 @@ namespace AddrRegisterUI
                 // 判断记录日志，文件是否存在
                 if (!file.Exists.Equals(true))
                 {
-                    // Creates the file, or overwrites it if another LogWriter made it after the
+                    // Creates the file, or appends to it if another LogWriter made it after the
                     // Exists check.
-                    using (StreamWriter mySwCreate = new StreamWriter(this.filePath.ToString()))
+                    using (StreamWriter mySwCreate = new StreamWriter(this.filePath.ToString(), true))
                     {
                         msg = string.Format("[{0}] : {1}", this.GetDateTime(), str);
                         mySwCreate.WriteLine(msg);

@@ -73,6 +73,9 @@ namespace AddrRegisterUI
             if (webBrowser != null)
             {
                 webBrowser.Quit();
+                // webBrowser is iExplorer: the browser is quit once, and a second Dispose quits nothing.
+                webBrowser = null;
+                iExplorer = null;
             }
 
             if (iExplorer != null)
@@ -224,14 +227,13 @@ namespace AddrRegisterUI
                 return false;
             }
 
-            // 근거리 디바이스 연결 시 보안 인증창 처리
+            // 근거리 디바이스 연결 시 보안 인증창 처리: the device's certificate is not trusted, so the
+            // warning is not clicked through and the admin account is not sent; the caller reports it.
             public Boolean AuthenticationCertificate(mshtml.IHTMLElementCollection htmlElements)
             {
                 try
                 {
-                    HTMLElementClick(htmlElements, "a", "id", "overridelink");     // 이 웹 사이트를 계속 탐색합니다.(권장하지 않음)
-                    WaitPageLoading(100);
-                    return true;
+                    return false;
                 }
                 catch (Exception e)
                 {
@@ -282,6 +284,7 @@ namespace AddrRegisterUI
                     if (webBrowser.LocationName.Contains("비밀번호 변경") ||
                         webBrowser.LocationName.Contains("Change Password"))
                     {
+                        htmlWindow2 = webBrowser.Document.parentWindow;
                         htmlWindow2.execScript("toPortalPage()", "javascript");
                     }
                     WaitPageLoading(100);
@@ -599,27 +602,33 @@ namespace AddrRegisterUI
                 try
                 {
                     hTMLElementCollection = htmlwindow.document.all;
+                    // Every field must be found on the page, or nothing is submitted.
+                    Boolean isSet = true;
 
                     if (type.Equals("2"))
                     {
-                        HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "ANAME", "value", addressName);
-                        HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "AAD1", "value", emailAddress);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "ANAME", "value", addressName);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "AAD1", "value", emailAddress);
                     }
                     else if (type.Equals("7"))
                     {
-                        HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "ANAME", "value", addressName);
-                        HTMLElementSetAttribute(hTMLElementCollection, "select", "id", "APRTCL", "value", protocol);
-                        HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "AAD1", "value", hostAddress);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "ANAME", "value", addressName);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "select", "id", "APRTCL", "value", protocol);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "AAD1", "value", hostAddress);
                         htmlwindow.execScript("javascript:TransitionFunc();", "javascript");
                         WaitPageLoading(100);
                     
                         hTMLElementCollection = webBrowser.Document.all;
-                        HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "APATH", "value", folderPath);
-                        HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "AUSER", "value", userId);
-                        HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "APWORD", "value", userPw);
-                        HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "APWORD_RE", "value", userPw);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "APATH", "value", folderPath);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "AUSER", "value", userId);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "APWORD", "value", userPw);
+                        isSet &= HTMLElementSetAttribute(hTMLElementCollection, "input", "id", "APWORD_RE", "value", userPw);
                         htmlwindow.execScript("JavaScript:OkClick()", "javascript");
                         WaitPageLoading(100);
+                    }
+                    if (!isSet)
+                    {
+                        return false;
                     }
                     htmlwindow.execScript("JavaScript:Submit()", "javascript");
                     WaitPageLoading(100);
