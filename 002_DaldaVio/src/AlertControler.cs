@@ -13,9 +13,13 @@ namespace DaldaVio
         {
             System.Drawing.Drawing2D.GraphicsPath gp = new System.Drawing.Drawing2D.GraphicsPath();
             gp.AddEllipse(0, 0, ClientSize.Width, ClientSize.Height);
-            // The region is rebuilt on every paint so the clip follows any resize.
+            // The region is rebuilt on every paint so the clip follows any resize; the path and the
+            // region it replaces are disposed.
+            System.Drawing.Region oldRegion = Region;
             Region = new System.Drawing.Region(gp);
             gp.Dispose();
+            if (oldRegion != null)
+                oldRegion.Dispose();
             base.OnPaint(e);
         }
     }
