@@ -231,16 +231,7 @@ namespace AddrRegisterUI
             // warning is not clicked through and the admin account is not sent; the caller reports it.
             public Boolean AuthenticationCertificate(mshtml.IHTMLElementCollection htmlElements)
             {
-                try
-                {
-                    return false;
-                }
-                catch (Exception e)
-                {
-                    Log.Log(string.Format("[{0}] {1}.{2}() - Exception : {3}",
-                        productName, className, System.Reflection.MethodBase.GetCurrentMethod().Name, e.Message));
-                    return false;
-                }
+                return false;
             }
 
             // 리모트 UI 로그인
