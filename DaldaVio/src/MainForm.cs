@@ -188,7 +188,7 @@ namespace DaldaVio
         /// Hovering over the submenu re-reads the service state, so the check marks follow starts
         /// and stops made outside this app.
         /// </summary>
-        private void fTPServerToolStripMenuItem_MouseEnter(object sender, EventArgs e)
+        private void serviceToolStripMenuItem_MouseEnter(object sender, EventArgs e)
         {
             if (IsSYTEBEXSrv_Started())
             {

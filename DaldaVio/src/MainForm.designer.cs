@@ -32,7 +32,7 @@ namespace DaldaVio
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.TrayIcon = new System.Windows.Forms.NotifyIcon(this.components);
             this.TrayContext = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.fTPServerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.serviceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.startToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.stopToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.settingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -53,22 +53,22 @@ namespace DaldaVio
             // TrayContext
             // 
             this.TrayContext.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.fTPServerToolStripMenuItem,
+            this.serviceToolStripMenuItem,
             this.settingToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.TrayContext.Name = "TrayContext";
             this.TrayContext.Size = new System.Drawing.Size(176, 70);
             this.TrayContext.Text = "SYTEBEX Scan Receiver App";
             // 
-            // fTPServerToolStripMenuItem
+            // serviceToolStripMenuItem
             // 
-            this.fTPServerToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.serviceToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.startToolStripMenuItem,
             this.stopToolStripMenuItem});
-            this.fTPServerToolStripMenuItem.Name = "fTPServerToolStripMenuItem";
-            this.fTPServerToolStripMenuItem.Size = new System.Drawing.Size(175, 22);
-            this.fTPServerToolStripMenuItem.Text = "SYTEBEX Scan Receiver Service";
-            this.fTPServerToolStripMenuItem.MouseEnter += new System.EventHandler(this.fTPServerToolStripMenuItem_MouseEnter);
+            this.serviceToolStripMenuItem.Name = "serviceToolStripMenuItem";
+            this.serviceToolStripMenuItem.Size = new System.Drawing.Size(175, 22);
+            this.serviceToolStripMenuItem.Text = "SYTEBEX Scan Receiver Service";
+            this.serviceToolStripMenuItem.MouseEnter += new System.EventHandler(this.serviceToolStripMenuItem_MouseEnter);
             // 
             // startToolStripMenuItem
             // 
@@ -122,7 +122,7 @@ namespace DaldaVio
 
         private System.Windows.Forms.NotifyIcon TrayIcon;
         private System.Windows.Forms.ContextMenuStrip TrayContext;
-        private System.Windows.Forms.ToolStripMenuItem fTPServerToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem serviceToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem startToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem stopToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem settingToolStripMenuItem;

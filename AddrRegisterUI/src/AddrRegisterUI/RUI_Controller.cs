@@ -242,8 +242,8 @@ namespace AddrRegisterUI
                     if (webBrowser.LocationName.Contains("리모트 UI") ||
                         webBrowser.LocationName.Contains("Remote UI"))
                     {
-                        object URL = null;
-                        webBrowser.Navigate(string.Format("http://{0}:8000/logout", webBrowser.Document.domain), ref URL, ref URL, ref URL, ref URL);
+                        object objMissing = null;
+                        webBrowser.Navigate(string.Format("http://{0}:8000/logout", webBrowser.Document.domain), ref objMissing, ref objMissing, ref objMissing, ref objMissing);
                         WaitPageLoading(100);
                     }
 
