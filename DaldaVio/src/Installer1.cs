@@ -47,9 +47,7 @@ namespace DaldaVio
                 long starTick = DateTime.Now.Ticks;
                 while (true)
                 {
-                    long endTick = DateTime.Now.Ticks;
-                    double temp1 = (endTick - starTick) / (double)TimeSpan.TicksPerMillisecond;
-                    if (temp1 > 2000)
+                    if ((DateTime.Now.Ticks - starTick) / (double)TimeSpan.TicksPerMillisecond > 2000)
                         break;
 
                     _service.SetFirewall(svcPath, "SYTEBEXScanReceiverSvc", false);

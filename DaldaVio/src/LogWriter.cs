@@ -74,11 +74,11 @@ namespace DaldaVio
                         return;
                     }
                 }
-                using (StreamWriter streamWriter2 = File.AppendText(this.filePath.ToString()))
+                using (StreamWriter streamWriter = File.AppendText(this.filePath.ToString()))
                 {
                     text = $"[{this.GetDateTime()}] : {str}";
-                    streamWriter2.WriteLine(text);
-                    streamWriter2.Close();
+                    streamWriter.WriteLine(text);
+                    streamWriter.Close();
                 }
             }
             catch

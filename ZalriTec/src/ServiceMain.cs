@@ -187,8 +187,7 @@ namespace ZalriTec
                                     {
                                         if (addr.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                                         {
-                                            String myIp = addr.Address.ToString();
-                                            return myIp;
+                                            return addr.Address.ToString();
                                         }
                                     }
                                 }
