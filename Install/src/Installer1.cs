@@ -62,9 +62,9 @@ namespace Install {
             // Repeated deletes clear every earlier rule with this name and program, so a reinstall
             // ends with exactly one allow rule instead of piling up duplicates.
             while (true) {
-                // Ticks are 100 ns units, so dividing by 10000 gives milliseconds: the loop keeps
-                // deleting for about 2000 ms (20,000,000 ticks) before it stops.
-                if ((DateTime.Now.Ticks - time) / 10000.0f > 2000.0f) { break; }
+                // Ticks are 100 ns units, so dividing by TicksPerMillisecond gives milliseconds: the
+                // loop keeps deleting for about 2000 ms (20,000,000 ticks) before it stops.
+                if ((DateTime.Now.Ticks - time) / (float)TimeSpan.TicksPerMillisecond > 2000.0f) { break; }
                 SetFirewall(exeFullpathFTPServerDaemon, ftpProductName, false);
             }
             // The add runs only after the delete loop, so the rule it creates is never removed by
@@ -74,7 +74,7 @@ namespace Install {
             string exeFullpathWebDavServerDaemon = Path.Combine(rootPath, exeFileWebDavServerDaemon);
             time = DateTime.Now.Ticks;
             while (true) {
-                if ((DateTime.Now.Ticks - time) / 10000.0f > 2000.0f) { break; }
+                if ((DateTime.Now.Ticks - time) / (float)TimeSpan.TicksPerMillisecond > 2000.0f) { break; }
                 SetFirewall(exeFullpathWebDavServerDaemon, webDavProductName, false);
             }
             SetFirewall(exeFullpathWebDavServerDaemon, webDavProductName, true);

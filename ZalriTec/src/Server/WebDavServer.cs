@@ -5,7 +5,6 @@ using System.Net;
 using Microsoft.AspNetCore.Server.Kestrel.Core;
 using System.Security.Authentication;
 using Serilog;
-using Serilog.Events;
 
 namespace ZalriTec.Server
 {
@@ -34,10 +33,7 @@ namespace ZalriTec.Server
                             .MinimumLevel.Debug()
                             .Enrich.FromLogContext()
                             .WriteTo.RollingFile("./Logs/{Date}.log",
-                                                 LogEventLevel.Verbose,
-                                                 "{Timestamp:yyyy-MM-dd HH:mm:ss.fff zzz} [{Level}] {Message}{NewLine}{Exception}",
-                                                 null,
-                                                 1073741824, 31, null, false, false, null)
+                                                 outputTemplate: "{Timestamp:yyyy-MM-dd HH:mm:ss.fff zzz} [{Level}] {Message}{NewLine}{Exception}")
                             .CreateLogger();
 
                 _server = BuildWebDavHost();
